@@ -41,6 +41,10 @@ public class baseObject : MonoBehaviour {
 		isgameover = false;
 		isPause = false;
 		totalscore = 0;
+		// speedx is static and would keep the last run's speed, so it is reset to 10 once each run,
+		// here and not in movement, whose Start runs again for every new section.
+		movement.speedx = 10;
+		movement.tempspeedx = movement.speedx;
 		time = Time.time;
 		bg = (GameObject) Instantiate (Resources.Load ("prefab/background"));
 		bg.name = "bg";
