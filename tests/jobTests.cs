@@ -141,6 +141,7 @@ public class jobTests {
 	[Fact]
 	public void sectionRangeAndSpeedLimit() {
 		game();
+		int highest = 0;
 		for(int i = 0; i < 60; i++){
 			var speed = movement.speedx;
 			if(i == 30)
@@ -150,9 +151,10 @@ public class jobTests {
 			Assert.Equal(speed < 15 ? speed + 0.3f : speed, movement.speedx);
 			var pattern = int.Parse(Engine.objects.Last(o => o.tag == "patter").name.Split('_')[1]);
 			Assert.InRange(pattern, 1, i < 30 ? 6 : 12);
+			highest = Math.Max(highest, pattern);
 		}
 		Assert.InRange(movement.speedx, 15, 15.3f);
-		Assert.Contains(Engine.objects, o => o.tag == "patter" && int.Parse(o.name.Split('_')[1]) > 6);
+		Assert.InRange(highest, 7, 12);
 	}
 
 	[Fact]
