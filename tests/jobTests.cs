@@ -175,9 +175,7 @@ public class jobTests {
 		Assert.Contains("shown player pause", host.report());
 		Input.fingers.Add(new Touch { position = new Vector2(Screen.width * 0.75f, 0), phase = TouchPhase.Began });
 		mouse("pause", true);
-		mouse("pause", false);
-		Engine.Frame();
-		Assert.Contains("shown player resume", host.report());
+		Assert.False(find("mainPlayer").GetComponent<mainController>().down);
 	}
 
 	[Fact]

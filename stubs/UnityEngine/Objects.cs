@@ -77,7 +77,6 @@ namespace UnityEngine {
 		public bool active { get => gameObject.active; set => gameObject.active = value; }
 		public Camera camera => gameObject.GetComponent<Camera>();
 		public AudioSource audio => gameObject.GetComponent<AudioSource>();
-		public Renderer renderer => gameObject.renderer;
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 
