@@ -85,9 +85,10 @@ public class host {
 			break;
 		case "meet":
 			var player = GameObject.Find("mainPlayer");
-			var other = Engine.objects.FirstOrDefault(o => o.tag == arg) ?? new GameObject(arg) { tag = arg };
-			if(player != null)
+			if(player != null){
+				var other = Engine.objects.FirstOrDefault(o => o.tag == arg) ?? new GameObject(arg) { tag = arg };
 				Engine.Meet(player, other.GetComponent<Collider>() ?? other.AddComponent<Collider>());
+			}
 			break;
 		case "focus":
 			Engine.Focus(arg == "true");
