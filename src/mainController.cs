@@ -90,6 +90,6 @@ public class mainController : MonoBehaviour {
 			controller.Move(moveDirection * Time.deltaTime);
 		}
 		else
-			audio2.Stop();
+			audio2.Pause();
 	}
 }
