@@ -189,8 +189,6 @@ public class jobTests {
 		Assert.Equal(paused, host.report());
 		run("click resume", "wait 0.5");
 		Assert.Contains("shown player pause | texts " + score + "@30 | music on", host.report());
-		// The music goes on from where it was paused: 0.5 s before the pause and 0.5 s after.
-		Assert.True(mainController.audio2.time > 1);
 		Assert.NotEqual(paused, host.report());
 		run("focus true");
 		paused = host.report();

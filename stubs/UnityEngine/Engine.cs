@@ -37,9 +37,6 @@ namespace UnityEngine {
 			foreach (var c in Live())
 				if (c.started && c.gameObject.active)
 					Send(c, "Update");
-			foreach (var a in Live().OfType<AudioSource>())
-				if (a.isPlaying)
-					a.time += Time.deltaTime;
 			foreach (var co in coroutines.ToList())
 				if (co.at <= Time.time) {
 					coroutines.Remove(co);

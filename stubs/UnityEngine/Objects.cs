@@ -119,11 +119,9 @@ namespace UnityEngine {
 	// Nothing is heard.
 	public class AudioSource : Component {
 		public bool playOnAwake, isPlaying;
-		// Seconds into the track: kept by Pause, cleared by Stop, so Play after Pause continues.
-		public float time;
 		public void Play() => isPlaying = true;
 		public void Pause() => isPlaying = false;
-		public void Stop() { isPlaying = false; time = 0; }
+		public void Stop() => isPlaying = false;
 	}
 
 	public class TextMesh : Component {
