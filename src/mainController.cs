@@ -4,8 +4,8 @@ using UnityEngine;
 public class mainController : MonoBehaviour {
 	
 	private GameObject character;
-	private GameObject character1;
-	private GameObject character2;
+	private GameObject player;
+	private GameObject playerSmall;
 	private float tempjumpSpeed;
 	private float speed = 6.0f;
 	/// <summary>
@@ -32,8 +32,8 @@ public class mainController : MonoBehaviour {
 		audio1 = sources[0];
 		audio2 = sources[1];
 		character = GameObject.Find("mainPlayer");
-		character1 = GameObject.Find("mainPlayer/player");
-		character2 = GameObject.Find("mainPlayer/playerSmall");
+		player = GameObject.Find("mainPlayer/player");
+		playerSmall = GameObject.Find("mainPlayer/playerSmall");
 		controller = (CharacterController)GetComponent( typeof(CharacterController) );
 		if(PlayerPrefs.GetInt("music") == 0)
 			audio2.Play();
@@ -47,12 +47,12 @@ public class mainController : MonoBehaviour {
 			gravity = 16*movement.speedx;
 			jumpSpeed = gravity/4.5f;
 			if(down){
-				character1.active = false;
-				character2.active = true;
+				player.active = false;
+				playerSmall.active = true;
 			}
 			else{
-				character1.active = true;
-				character2.active = false;
+				player.active = true;
+				playerSmall.active = false;
 			}
 				
 			if(controller.isGrounded){
@@ -65,18 +65,18 @@ public class mainController : MonoBehaviour {
 			if (Input.touchCount > 0){
 				// The left half of the screen jumps, limited to two jumps until the controller is
 				// grounded again. The right half ducks.
-				Rect rec = new Rect(0, 0, Screen.width/2, Screen.height);
-				Rect rec1 = new Rect(Screen.width/2, 0, Screen.width/2, Screen.height);
+				Rect leftHalf = new Rect(0, 0, Screen.width/2, Screen.height);
+				Rect rightHalf = new Rect(Screen.width/2, 0, Screen.width/2, Screen.height);
 				for(int i=0;i < Input.touchCount; i++){
 					Vector2 touchPos = Input.GetTouch(i).position;
 					if(Input.touches[i].phase == TouchPhase.Began){
-						if(rec.Contains(touchPos) && jumpCounter < 2){
+						if(leftHalf.Contains(touchPos) && jumpCounter < 2){
 							if(PlayerPrefs.GetInt("music") == 0)
 								audio1.Play();
 							jumpCounter++;
 							moveDirection.y = jumpSpeed;
 						}
-						if(rec1.Contains(touchPos) && !baseObject.istouchright)
+						if(rightHalf.Contains(touchPos) && !baseObject.istouchright)
 							down = true;
 					}
 				}
