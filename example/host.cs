@@ -105,7 +105,7 @@ public class host {
 	public static string report() {
 		var shown = Engine.objects.Where(o => o.active && buttons.Contains(o.name)).Select(o => o.name);
 		var texts = Engine.objects.Where(o => o.active).Select(o => o.GetComponent<TextMesh>()).Where(t => t != null).Select(t => t.text + (t.fontSize > 0 ? "@" + t.fontSize : ""));
-		var music = Engine.scene == "menu" ? Camera.main.audio : mainController.audio2;
+		var music = Engine.scene == "menu" ? Camera.main.audio : mainController.music;
 		var s = $"scene {Engine.scene} | shown {string.Join(" ", shown)} | texts {string.Join(" ", texts)} | music {(music.isPlaying ? "on" : "off")}";
 		if(Engine.scene == "newScene"){
 			var sections = Engine.objects.Where(o => o.tag == "patter").Select(o => o.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture));

@@ -194,7 +194,7 @@ public class baseObject : MonoBehaviour {
 		
 		if(Physics.Raycast(ray, out hit)){
 			if(hit.collider.name == "pause"){
-				mainController.audio2.Pause();
+				mainController.music.Pause();
 				pause.active = false;
 				resume.active = true;
 				isPause = true;
@@ -202,7 +202,7 @@ public class baseObject : MonoBehaviour {
 			}
 			else if(hit.collider.name == "resume"){
 				if(PlayerPrefs.GetInt("music") == 0)
-					mainController.audio2.Play();
+					mainController.music.Play();
 				pause.active = true;
 				resume.active = false;
 				isPause = false;

@@ -18,8 +18,8 @@ public class mainController : MonoBehaviour {
 	public static byte jumpCounter = 0;
 	private CharacterController controller;
 	private float centerY;
-	public static AudioSource audio1;
-	public static AudioSource audio2;
+	public static AudioSource jumpSound;
+	public static AudioSource music;
 	public bool down;
 	public void Start () {
 		baseObject.isgameover = false;
@@ -29,14 +29,14 @@ public class mainController : MonoBehaviour {
 		// Needs two AudioSources on this object: the first is the jump sound, the second is the
 		// music.
 		AudioSource[] sources = GetComponents<AudioSource>();
-		audio1 = sources[0];
-		audio2 = sources[1];
+		jumpSound = sources[0];
+		music = sources[1];
 		character = GameObject.Find("mainPlayer");
 		player = GameObject.Find("mainPlayer/player");
 		playerSmall = GameObject.Find("mainPlayer/playerSmall");
 		controller = (CharacterController)GetComponent( typeof(CharacterController) );
 		if(PlayerPrefs.GetInt("music") == 0)
-			audio2.Play();
+			music.Play();
 	}
 	
 	public void Update () {
@@ -72,7 +72,7 @@ public class mainController : MonoBehaviour {
 					if(Input.touches[i].phase == TouchPhase.Began){
 						if(leftHalf.Contains(touchPos) && jumpCounter < 2){
 							if(PlayerPrefs.GetInt("music") == 0)
-								audio1.Play();
+								jumpSound.Play();
 							jumpCounter++;
 							moveDirection.y = jumpSpeed;
 						}
@@ -90,6 +90,6 @@ public class mainController : MonoBehaviour {
 			controller.Move(moveDirection * Time.deltaTime);
 		}
 		else
-			audio2.Pause();
+			music.Pause();
 	}
 }

@@ -69,7 +69,7 @@ public class jobTests {
 		run("escape", "click music");
 		Assert.Contains("shown play musicOff about | texts 0 0 | music off | saved highscore=0 lastscoregain=0 music=1", host.report());
 		run("click play", "touch left");
-		Assert.False(mainController.audio1.isPlaying || mainController.audio2.isPlaying);
+		Assert.False(mainController.jumpSound.isPlaying || mainController.music.isPlaying);
 		run("escape", "click musicOff");
 		Assert.Contains("shown play music about | texts 0 0 | music on | saved highscore=0 lastscoregain=0 music=0", host.report());
 	}
@@ -161,7 +161,7 @@ public class jobTests {
 	public void jumpAtMostTwiceAndDuck() {
 		game();
 		run("touch left");
-		Assert.True(mainController.audio1.isPlaying);
+		Assert.True(mainController.jumpSound.isPlaying);
 		Assert.True(find("mainPlayer").transform.position.y > 0);
 		run("touch left", "touch left");
 		Assert.Equal(2, mainController.jumpCounter);
