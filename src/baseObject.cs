@@ -24,7 +24,7 @@ public class baseObject : MonoBehaviour {
 	private GameObject score;
 	public static int maxScore;
 	
-	public static int toatalblocks = 3;
+	public static int totalblocks = 3;
 	public Vector3 temp;
 	public int randomRoadblock;
 	private int target = -20;
@@ -51,10 +51,10 @@ public class baseObject : MonoBehaviour {
 		bg.transform.position = new Vector3(0,0,12.5f);
 		bgMoving = (GameObject) Instantiate (Resources.Load ("prefab/backgroundmoving"));
 			
-		road = new GameObject[toatalblocks];
+		road = new GameObject[totalblocks];
 		// The three opening sections are spaced 22.4 units apart along x: about 1.28, 23.68 and
 		// 46.08.
-		for(int i =0;i<toatalblocks;i++)
+		for(int i =0;i<totalblocks;i++)
 			road[i] = (GameObject) Instantiate(Resources.Load("prefab/pattern_" + (i+1)), new Vector3(1.280892f+22.4f*i, -4.654525f, 5.957109f), Quaternion.identity);
 		
 		scoreOnScreenbg = (GameObject) Instantiate (Resources.Load ("prefab/scoreOnScreenbg"));
@@ -95,9 +95,9 @@ public class baseObject : MonoBehaviour {
 			// pattern_1 to pattern_6; from 150 on it picks pattern_1 to pattern_12, so all twelve
 			// prefabs must exist.
 			if(totalscore < 150)
-				randomRoadblock = Random.Range(1, toatalblocks + 4);
+				randomRoadblock = Random.Range(1, totalblocks + 4);
 			else
-				randomRoadblock = Random.Range(1, toatalblocks + 10);
+				randomRoadblock = Random.Range(1, totalblocks + 10);
 			// tempspeedx takes the speed before the increase, so scrolling trails speedx by one
 			// section. For example, at 10 the next section scrolls at 10 while speedx becomes
 			// 10.3. The increase stops once speedx reaches 15 or more.
