@@ -127,7 +127,7 @@ public class baseObject : MonoBehaviour {
 			temptime = Time.time;
 			// Adds one point once more than 0.1 s has passed, at most one per frame. At 60 fps
 			// that takes seven frames, so about 8.6 points per second.
-			if(!(temptime-time<=0.1f)){
+			if(temptime-time > 0.1f){
 				totalscore++;
 				time = Time.time;
 			}
@@ -135,14 +135,13 @@ public class baseObject : MonoBehaviour {
 			// 22. The == check holds because MoveTowards returns the target exactly on the final
 			// step.
 			float x = Mathf.MoveTowards(bgMoving.transform.position.x, target, Time.deltaTime*15);
-			Vector3 temp = bgMoving.transform.position;
-			temp.x = x;
-			bgMoving.transform.position = temp;
+			Vector3 position = bgMoving.transform.position;
+			position.x = x;
+			bgMoving.transform.position = position;
 			if(bgMoving.transform.position.x == target){
-				int x1 = 22;
-				Vector3 temp1 = bgMoving.transform.position;
-				temp1.x = x1;
-				bgMoving.transform.position = temp1;
+				Vector3 wrapped = bgMoving.transform.position;
+				wrapped.x = 22;
+				bgMoving.transform.position = wrapped;
 			}
 		}
 		if(isgameover){
