@@ -5,7 +5,6 @@ using System.Collections;
 public class characterCollision : MonoBehaviour {
 	
 	private baseObject baseObj;
-	public characterCollision(){}
 
 	public void Start () {
 		baseObj = (baseObject)GetComponent( typeof(baseObject) );

@@ -4,7 +4,6 @@ using UnityEngine;
 public class movement : MonoBehaviour {
 	public static float speedx = 10;
 	public static float tempspeedx ;
-	public movement(){}
 	
 	public void Update () {
 		if(!baseObject.isgameover && !baseObject.isPause)
